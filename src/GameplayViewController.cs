@@ -109,6 +109,7 @@ public class GameplayViewController : UIController
 	//广告
 	public void AdCallback(string state, string tag)
 	{
+		if (state == "hide") endAds ();
 	}
 
 

@@ -105,7 +105,7 @@ namespace GameKit
 		/// Flattens nested objects into "key/child" paths, e.g. key "root" and {"a":{"b":"x"}} give
 		/// "root/a/b" = "x". Only string leaves are kept; a duplicate path throws.
 		/// </summary>
-		public static void GetDictionary(JsonData data,string key,ref Dictionary<string,string> dictionary)
+		public static void GetDictionary(this JsonData data,string key,ref Dictionary<string,string> dictionary)
 		{
 			List<string> nameset = new List<string>(data.Keys);
 			for(int i=0;i<nameset.Count;i++)
