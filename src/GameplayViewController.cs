@@ -187,6 +187,8 @@ public class GameplayViewController : UIController
 	public override void show(bool anim = false, float duration = 0)
 	{
 		showAds ();
+		// Finishes a slide-out still running first, so its end cannot deactivate the view later.
+		main_view.root.DOKill (true);
 		main_view.root.gameObject.Actively ();
 		if (anim)
 		{

@@ -83,6 +83,8 @@ public class MainViewController : UIController,MainView.IHandle
 	{
 		setHighScore (GameGlobalData.Get().data.high_score);
 
+		// Finishes a slide-out still running first, so its end cannot deactivate the view later.
+		main_view.root.DOKill (true);
 		main_view.root.gameObject.Actively ();
 		if (anim)
 		{

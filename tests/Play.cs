@@ -58,6 +58,17 @@ public class Play
     }
 
     /// <summary>
+    /// Picks from one column, then pushes onto another and waits until the board has settled.
+    /// </summary>
+    public void move(int from, int to)
+    {
+        tap(from);
+        wait(0.5f);
+        tap(to);
+        wait(1.6f);
+    }
+
+    /// <summary>
     /// Empties the board, then fills each column from row 0 on with the given colours.
     /// </summary>
     public void board(params Tile.ColorTag[][] columns)
