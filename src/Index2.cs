@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A board index: x is the column and y the row, which grows away from row 0.
 /// </summary>

@@ -22,7 +22,7 @@ namespace Heyzap
     {
         string kind_;
         bool available_;
-        internal Action<string, string> listener;
+        internal HZIncentivizedAd.AdDisplayListener listener;
 
         internal AdSlot(string kind)
         {
@@ -84,7 +84,7 @@ namespace Heyzap
 
         public static void SetDisplayListener(AdDisplayListener listener)
         {
-            slot_.listener = (state, tag) => listener(state, tag);
+            slot_.listener = listener;
         }
     }
 
