@@ -10,7 +10,6 @@ namespace GameKit
     /// </summary>
     public class UIRoot
     {
-        public GameObject obj;
         public RectTransform transform;
         public Canvas canvas;
         public CanvasScaler scaler;
@@ -18,10 +17,10 @@ namespace GameKit
         public static UIRoot Create(string name)
         {
             UIRoot root = new UIRoot();
-            root.obj = new GameObject(name, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler));
-            root.transform = root.obj.GetComponent<RectTransform>();
-            root.canvas = root.obj.GetComponent<Canvas>();
-            root.scaler = root.obj.GetComponent<CanvasScaler>();
+            GameObject obj = new GameObject(name, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler));
+            root.transform = obj.GetComponent<RectTransform>();
+            root.canvas = obj.GetComponent<Canvas>();
+            root.scaler = obj.GetComponent<CanvasScaler>();
             return root;
         }
     }
