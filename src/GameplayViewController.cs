@@ -89,12 +89,11 @@ public class GameplayViewController : UIController
 		if(play_timer >= 14000)
 		{
 			play_timer = 0;
-			// Input is disabled before the ad check, so if no rewarded ad is available the
-			// controller stays disabled until something else calls enable.
-			disable ();
 
 			if (HZIncentivizedAd.IsAvailable())
 			{
+				// Disabled only while an ad is coming; endAds enables it again when the ad closes.
+				disable ();
 				ads_timer = 8;
 				view.node_tip.gameObject.Actively ();
 				// Tweens ads_timer from 8 down to 0 over 8 seconds; the label refreshes on each

@@ -60,6 +60,7 @@ public class PushPlay : Gameplay
 
             if (push_count >= max_count)
             {
+                pool_colors.Clear();
                 setColorPool();
                 push_count = 0;
                 mode++;
@@ -79,10 +80,9 @@ public class PushPlay : Gameplay
 
             mode = mode > 2 ? 0 : mode;
 
-            // Only the last assignment counts: max_count is 6 when mode > 2, otherwise 5.
             max_count = mode > 0 ? 4 : 3;
-            max_count = mode > 1 ? 5 : 4;
-            max_count = mode > 2 ? 6 : 5;
+            max_count = mode > 1 ? 5 : max_count;
+            max_count = mode > 2 ? 6 : max_count;
 
             // PickUp draws from the enum list, so the colours added in one call differ from each
             // other.
@@ -169,8 +169,7 @@ public class PushPlay : Gameplay
         }
 
         current_action = ActionTag.pick;
-        // The handler is added on every start, so after a replay handleSelect can fire once per
-        // start for each tap.
+        // reset above clears onSelect, so the handler is held once however often a round starts.
         gui_gameplay.onSelect += handleSelect;
 
         // A new round begins with three rows already grown.
@@ -262,8 +261,8 @@ public class PushPlay : Gameplay
 
             Node<Tile> push_tail = null;
 
-            // Each held tile goes to the first empty cell from row 0 down; if the column is full a
-            // tile is skipped.
+            // Each held tile goes to the first empty cell from row 0 down; a tile that finds the
+            // column full after others were placed is destroyed.
             for (int i = 0; i < tile_cache.Count; i++)
             {
                 for (int j = 0; j < map.column; j++)
@@ -286,6 +285,9 @@ public class PushPlay : Gameplay
                         break;
                     }
                 }
+
+                if (null != push_tail && push_tail.element != tile_cache[i])
+                    tile_cache[i].destroy();
             }
 
             // If nothing was placed, the action stays on push and the tiles remain held.
@@ -446,7 +448,7 @@ public class PushPlay : Gameplay
         if (map.hasIndex(up)
             && null != map[up].element)
         {
-            map[up].element.transform.DOAnchorPosY(map[up].position.y - 350, 0.4f).SetEase(Ease.InSine);
+            map[up].element.transform.DOAnchorPosY(map[up].position.y - 350, 0.4f).SetEase(Ease.InSine).OnComplete(map[up].element.destroy);
 
             map[up].element = null;
 

@@ -209,6 +209,8 @@ public class GameKitTests
     {
         LocalizationMgr mgr = LocalizationMgr.Get();
         mgr.init();
+        mgr.disable();
+        mgr.enable();
         mgr.supportLanguage(Language.Create("English"), Language.Create("French"));
         mgr.setLanguage("English");
         Assert.Equal("Hello", mgr.load("ui/hello"));

@@ -158,7 +158,7 @@ public class JobTests
     public void pushWithoutMatchGrowsRowAndPool()
     {
         Play play = started();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
         {
             play.board(one(red), one(blue));
             play.move(0, 1);
@@ -168,7 +168,7 @@ public class JobTests
         Assert.Equal(blue, play.at(1, 1));
         Assert.Equal(red, play.at(1, 2));
         Assert.Null(play.at(0, 1));
-        Assert.Equal(6, play.gameplay.rule.pool_colors.Count);
+        Assert.Equal(4, play.gameplay.rule.pool_colors.Count);
     }
 
     [Fact]
@@ -311,6 +311,11 @@ public class JobTests
         Assert.Contains("[ads] rewarded ad showed", text);
         Assert.False(shown(view.node_tip));
         Assert.False(play.gui.locked);
+
+        Heyzap.HZIncentivizedAd.Show();
+        play.wait(14000 * 0.02f);
+        Assert.False(shown(view.node_tip));
+        Assert.False(play.gui.locked);
     }
 
     [Fact]
@@ -348,22 +353,23 @@ public class JobTests
         rule.init();
         Assert.Equal(3, rule.pool_colors.Distinct().Count());
 
-        int size = 3;
-        foreach (int next in new[] { 6, 10, 15, 21, 25 })
+        int[] pushes = { 3, 3, 4, 5, 3 };
+        int[] sizes = { 3, 4, 5, 6, 4 };
+        for (int k = 0; k < pushes.Length; k++)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 1; i < pushes[k]; i++)
                 rule.push();
-            Assert.Equal(size, rule.pool_colors.Count);
+            Assert.Equal(0 == k ? 3 : sizes[k - 1], rule.pool_colors.Count);
             rule.push();
-            Assert.Equal(next, rule.pool_colors.Count);
-            size = next;
+            Assert.Equal(sizes[k], rule.pool_colors.Count);
+            Assert.Equal(sizes[k], rule.pool_colors.Distinct().Count());
         }
 
         rule.reset();
         Assert.Equal(3, rule.pool_colors.Count);
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
             rule.push();
-        Assert.Equal(6, rule.pool_colors.Count);
+        Assert.Equal(4, rule.pool_colors.Count);
     }
 
     [Fact]

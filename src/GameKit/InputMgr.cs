@@ -52,6 +52,7 @@ namespace GameKit
 
         public override void update(float dt)
         {
+            if (locked) return;
             onMouse(dt);
         }
         /// <summary>

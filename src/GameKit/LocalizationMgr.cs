@@ -42,7 +42,7 @@ namespace GameKit {
         {
             datas = new Dictionary<string, string>();
             support_languages = new List<Language>();
-            return true;
+            return base.init();
         }
 
 
@@ -102,6 +102,8 @@ namespace GameKit {
         {
             string json_str = string.Empty;
             TextAsset text = AssetsMgr.Get().cache.getObject("localization/" + current_language.code +"/" + file) as TextAsset;
+            // A language with no file among the resources keeps no strings, so every key shows "*".
+            if (null == text) return;
 
             var json = JsonMapper.ToObject(text.text);
             json.GetDictionary(file, ref datas);

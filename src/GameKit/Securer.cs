@@ -38,13 +38,13 @@ namespace GameKit
 				byte[] result;
 				var keyArray = Encoding.UTF8.GetBytes(key);
 				var toEncryptArray = Encoding.UTF8.GetBytes(datas);
-				var rDel = new RijndaelManaged();
+				using var rDel = new RijndaelManaged();
 				rDel.Key = keyArray;
 				// ECB encrypts equal 16-byte blocks to equal output, so repeated plaintext is
 				// visible in the ciphertext.
 				rDel.Mode = CipherMode.ECB;
 				rDel.Padding = PaddingMode.PKCS7;
-				var cTransform = rDel.CreateEncryptor();
+				using var cTransform = rDel.CreateEncryptor();
 				result = cTransform.TransformFinalBlock(toEncryptArray, 0,toEncryptArray.Length);
 
 				return Convert.ToBase64String(result);
@@ -62,11 +62,11 @@ namespace GameKit
 				// Throws FormatException on non-Base64 input and CryptographicException on a wrong
 				// key or bad padding.
 				var toDecryptArray = Convert.FromBase64String(datas);
-				var rDel = new RijndaelManaged();
+				using var rDel = new RijndaelManaged();
 				rDel.Key = keyArray;
 				rDel.Mode = CipherMode.ECB;
 				rDel.Padding = PaddingMode.PKCS7;
-				var cTransform = rDel.CreateDecryptor();
+				using var cTransform = rDel.CreateDecryptor();
 				result = cTransform.TransformFinalBlock(toDecryptArray, 0,toDecryptArray.Length);
 				return Encoding.UTF8.GetString(result);
 			}	
