@@ -18,7 +18,7 @@ public class GameplayViewController : UIController
 	public Callback<int> onSelect;
 	public Callback onPause;
 
-	public DG.Tweening.Tweener tweener;
+	public Tweener tweener;
 
 	public int score;
 	public int cache_score;
@@ -98,7 +98,7 @@ public class GameplayViewController : UIController
 				view.node_tip.gameObject.Actively ();
 				// Tweens ads_timer from 8 down to 0 over 8 seconds; the label refreshes on each
 				// update and playAds runs when it finishes.
-				DG.Tweening.DOTween.To(() => ads_timer, (end) => ads_timer = end, 0,8).OnUpdate(updateAdsTimer).OnComplete(playAds);
+				DOTween.To(() => ads_timer, (end) => ads_timer = end, 0,8).OnUpdate(updateAdsTimer).OnComplete(playAds);
 			}
 		}
 
@@ -160,7 +160,7 @@ public class GameplayViewController : UIController
 			tweener.Kill ();
 		}
 		// Counts score up to cache_score over 0.6 seconds, e.g. from 3 to 5 showing 3, 4, 5.
-		tweener = DG.Tweening.DOTween.To(() => score, (x) => score = x, cache_score,0.6f).OnUpdate(updateScore);
+		tweener = DOTween.To(() => score, (x) => score = x, cache_score,0.6f).OnUpdate(updateScore);
 	}
 
 	//更新

@@ -188,10 +188,9 @@ public class PushPlay : Gameplay
 
         // Finishing any running shake first keeps the offsets from piling up; when the punch ends
         // the root goes back to zero.
-        DG.Tweening.ShortcutExtensions.DOKill(gui_gameplay.view.root, true);
+        gui_gameplay.view.root.DOKill(true);
 
-        DG.Tweening.TweenSettingsExtensions.OnComplete(
-            DG.Tweening.ShortcutExtensions46.DOPunchAnchorPos(gui_gameplay.view.root, new UnityEngine.Vector2(2, 0), 0.6f, 10, 1f, false), 
+        gui_gameplay.view.root.DOPunchAnchorPos(new Vector2(2, 0), 0.6f, 10, 1f, false).OnComplete(
             () =>
             {
                 gui_gameplay.view.root.anchoredPosition = Vector2.zero;
@@ -226,17 +225,13 @@ public class PushPlay : Gameplay
                         {
                             tile_cache.Add(tiles[j].element);
 
-                            DG.Tweening.TweenSettingsExtensions.OnStart(
-                                DG.Tweening.TweenSettingsExtensions.SetDelay(
-                                    DG.Tweening.TweenSettingsExtensions.SetEase(
-                                        DG.Tweening.ShortcutExtensions46.DOAnchorPosY(tiles[j].element.transform, tiles[j].position.y - 350, 0.4f, false),
-                                        DG.Tweening.Ease.InSine), 
-                                    j * 0.05f), 
-                                () =>
+                            tiles[j].element.transform.DOAnchorPosY(tiles[j].position.y - 350, 0.4f, false)
+                                .SetEase(Ease.InSine)
+                                .SetDelay(j * 0.05f)
+                                .OnStart(() =>
                                 {
                                     AudioMgr.Get().playEffect("down");
-                                }
-                            );
+                                });
 
                             // Tiles leave the grid at once but stay in tile_cache until they are
                             // pushed.
@@ -272,13 +267,10 @@ public class PushPlay : Gameplay
                         map[j, x].element = tile_cache[i];
                         map[j, x].element.transform.setAnchoredPositionX(map[j, x].position.x);
 
-                        DG.Tweening.TweenSettingsExtensions.OnComplete(
-                            DG.Tweening.TweenSettingsExtensions.SetDelay(
-                                DG.Tweening.TweenSettingsExtensions.SetEase(
-                                    DG.Tweening.ShortcutExtensions46.DOAnchorPosY(map[j, x].element.transform, map[j, x].position.y, 0.3f),
-                                    DG.Tweening.Ease.InSine), 
-                                i * 0.05f), 
-                            shakeScreen);
+                        map[j, x].element.transform.DOAnchorPosY(map[j, x].position.y, 0.3f)
+                            .SetEase(Ease.InSine)
+                            .SetDelay(i * 0.05f)
+                            .OnComplete(shakeScreen);
 
                         push_tail = map[j, x];
 
@@ -521,7 +513,7 @@ public class PushPlay : Gameplay
         {
             map[0, j].element = Tile.Create(rule.getColor());
             UnityExten.AddChild(gui_gameplay.view.node_ground, map[0, j].element.obj);
-            ((Transform)map[0, j].element.transform).localScale = Vector3.one;
+            map[0, j].element.transform.localScale = Vector3.one;
             map[0, j].element.transform.anchoredPosition = map[0, j].position;
             // New tiles start at y = 16, above the board, and slide into row 0.
             map[0, j].element.transform.setAnchoredPositionY(16);
