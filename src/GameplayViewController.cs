@@ -226,19 +226,19 @@ public class GameplayViewController : UIController
 		Vector2 actionPos = new Vector2(0,0);
 		RectTransformUtility.ScreenPointToLocalPointInRectangle(view.root,eventData.position,root_canvas.worldCamera,out actionPos);
 		// Column is computed from the release point, not from the last drag position.
-		int mono_x = updateSelectHandle (actionPos.x);
+		int column = updateSelectHandle (actionPos.x);
 		view.select_handle.gameObject.UnActively ();
 		if(onSelect != null)
 		{
-			onSelect(mono_x);
+			onSelect(column);
 		}
 	}
 
 
 
 	/// <summary>
-	/// Clamps x to ±96, snaps to the nearest tile and returns a 0-based column by adding 3. If
-	/// Tile_Size were 32, x = 50 gives 1 with remainder 18 &gt; 16, so tile 2 and column 5.
+	/// Clamps x to ±96, snaps to the nearest tile and returns a 0-based column by adding 3. With
+	/// Tile_Size 32, x = 50 gives 1 with remainder 18 &gt; 16, so tile 2 and column 5.
 	/// </summary>
 	public int updateSelectHandle(float offset_x)
 	{

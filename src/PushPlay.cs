@@ -329,18 +329,17 @@ public class PushPlay : Gameplay
         Timer timer0 = new Timer().setTimer(0.3f).setComplete(reSort);
         this.mgr_timer.push(timer0);
 
-        bool is_full = false;
+        bool has_gap = false;
 
-        // is_full is true when any cell in row 0 is empty, despite its name.
         for (int i = 0; i < map.row; i++)
         {
             if (null == map[0, i].element)
             {
-                is_full = true;
+                has_gap = true;
             }
         }
 
-        if (this_match.Count < 4 || is_full)
+        if (this_match.Count < 4 || has_gap)
         {
             rule.push();
 
@@ -497,14 +496,14 @@ public class PushPlay : Gameplay
         {
             for (int j = 0; j < map.row; j++)
             {
-                Index2 ii = new Index2(j, i);
+                Index2 index = new Index2(j, i);
 
-                if (map.hasIndex(ii.down()) 
-                    && null != map[ii.down()].element)
+                if (map.hasIndex(index.down()) 
+                    && null != map[index.down()].element)
                 {
-                    map[ii].element = map[ii.down()].element;
-                    map[ii.down()].element.transform.DOAnchorPosY(map[ii].position.y, 0.2f);
-                    map[ii.down()].element = null;
+                    map[index].element = map[index.down()].element;
+                    map[index.down()].element.transform.DOAnchorPosY(map[index].position.y, 0.2f);
+                    map[index.down()].element = null;
                 }
             }
         }
